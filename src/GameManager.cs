@@ -1,0 +1,8 @@
+using UnityEngine;
+using TMPro;
+
+public class GameManager : MonoBehaviour
+{
+    public GameObject Panels;
+    public GameObject[] itemHolders;
+}

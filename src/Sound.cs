@@ -1,0 +1,20 @@
+using UnityEngine;
+
+
+[System.Serializable]
+public class Sound
+{
+    public string name;
+    public AudioClip clip;
+
+    /// <summary>
+    /// Range only limits the inspector slider, not values set from code.
+    /// </summary>
+    [Range(0f, 1f)] public float volume;
+    [Range(.1f, 3f)] public float pitch;
+
+    public bool loop;
+
+    [HideInInspector]
+    public AudioSource source;
+}
