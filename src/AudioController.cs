@@ -75,6 +75,7 @@ public class AudioController : MonoBehaviour
             Debug.LogError("Sound Error");
             return;
         }
+        s.source.volume = sfxVolume;
         s.source.Play();
     }
 

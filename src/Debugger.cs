@@ -67,7 +67,7 @@ public class Debugger : MonoBehaviour
         // Holds up to three impact lines; the fourth call clears the text and starts again.
         if (impactCounter > 2) { impactCounter = 0; }
         if (impactCounter == 0) {impactText.text = "";}
-        if (turn == Turn.Player)
+        if (turn == Turn.Attack)
         {
             impactText.text += "Player[ " + Attacker.ToString() + " ] deals " + impact.ToString().ToUpper() + " to Enemy[ " + Defender.ToString() + " ]\n";
         }

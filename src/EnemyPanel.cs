@@ -84,10 +84,7 @@ public class EnemyPanel : MonoBehaviour
             }
             else
             {
-                if (value > 1)
-                {
-                    fearsAmountText[(int)fearPlaced - 1].text = value.ToString();
-                }
+                fearsAmountText[(int)fearPlaced - 1].text = value > 1 ? value.ToString() : "";
             }
         }
     }

@@ -615,9 +615,9 @@ public class GameplayController : MonoBehaviour
                         {
                             itemHolder.DestroyItems(playerSlot.itemInSlot.item.type, playerSlot.itemInSlot.item.joke, defender - 1);
                         }
-                        if (defender > 1)
+                        if (defender > 0)
                         {
-                            enemySlot.DestroyItems(slotIndex, attacker);
+                            enemySlot.DestroyItems(slotIndex, defender);
                         }
                         // The surviving card keeps the leftover count, e.g. 5 - 3 leaves 2.
                         playerSlot.itemInSlot.count = result;

@@ -340,6 +340,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
             rb2D.bodyType = RigidbodyType2D.Static;
 
             parentAfterDrag = gameplayController.handScript.transform;
+            gameplayController.handScript.AddItem(this.gameObject, item.type);
             isOnHand = true;
         }
     }
