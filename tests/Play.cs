@@ -26,12 +26,24 @@ namespace Game.Tests
         public static void Fight(int seed, System.Action<Enemy> setEnemy = null)
         {
             MainMenu(seed);
+            ToFight(setEnemy);
+        }
+
+        public static void ToFight(System.Action<Enemy> setEnemy = null)
+        {
             Click("Start");
             EngineHost.Key(KeyCode.Escape);
             EngineHost.Frame();
             if (setEnemy != null) setEnemy(EnemyAsset(0));
             EngineHost.Run(7);
         }
+
+        /// <summary>Every roll puts one Rumble in each slot.</summary>
+        public static void Rumbles(Enemy enemy) =>
+            (enemy.chanceOfNone, enemy.chanceOfRumble, enemy.chanceOfScream, enemy.chanceOfChase, enemy.maxFearsPerSlot) = (0, 100, 0, 0, 1);
+
+        /// <summary>Rolls bring no fear.</summary>
+        public static void Quiet(Enemy enemy) => enemy.chanceOfNone = 100;
 
         public static Enemy EnemyAsset(int index) => Get<EnemiesController>("EnemiesController").Enemies[index].GetComponent<EnemyScript>().enemy;
 
@@ -77,6 +89,13 @@ namespace Game.Tests
         static List<T> GetComponentsInChildrenOf<T>(this GameObject parent) =>
             Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i).GetComponent<T>()).Where(c => c != null).ToList();
 
+        /// <summary>The count of the fear in an enemy slot (1-3), 0 when it is empty.</summary>
+        public static int Fear(int slot) => Enemy.slots[slot - 1].Values.Sum();
+
+        public static int SlotCount(int slot) => Get<InventorySlott>("PlayerPanel" + slot).isItemPlaced ? InSlot(slot).count : 0;
+
+        public static GameplayController Game => Get<GameplayController>("GameplayController");
+
         public static EnemyScript Enemy => Get<EnemiesController>("EnemiesController").enemyOnStage.GetComponent<EnemyScript>();
 
         public static bool Playing(string sound) => System.Array.Find(AudioController.instance.sounds, s => s.name == sound).source.isPlaying;
@@ -84,5 +103,19 @@ namespace Game.Tests
         public static float Volume(string sound) => System.Array.Find(AudioController.instance.sounds, s => s.name == sound).source.volume;
 
         public static bool ReadyEnabled => Get<Button>("Ready").interactable;
+    }
+
+    /// <summary>An enemy slot of the enemy on stage.</summary>
+    sealed class Panel
+    {
+        readonly Transform transform;
+
+        public Panel(int slot) { transform = Play.Enemy.transform.GetChild(slot - 1); }
+
+        public Image Image => transform.GetComponent<Image>();
+
+        public GameObject Icon(Fears fear) => transform.GetChild((int)fear - 1).gameObject;
+
+        public string Count(Fears fear) => Icon(fear).GetComponentInChildren<TextMeshProUGUI>().text;
     }
 }
