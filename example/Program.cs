@@ -43,7 +43,7 @@ while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
                 continue;
         }
     }
-    catch (Exception e) when (e is FormatException or ArgumentException or IndexOutOfRangeException or NullReferenceException)
+    catch (Exception e) when (e is FormatException or ArgumentException or IndexOutOfRangeException)
     {
         Console.WriteLine(e.Message + "; " + Usage);
         continue;

@@ -108,7 +108,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape,
         LeftShift
     }

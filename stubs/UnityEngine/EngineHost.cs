@@ -56,8 +56,7 @@ namespace UnityEngine
             else
             {
                 PointerEventData data = new PointerEventData { button = right ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left };
-                IPointerClickHandler handler = Handler<IPointerClickHandler>(target);
-                if (handler != null) Engine.Safely(() => handler.OnPointerClick(data));
+                Handle<IPointerClickHandler>(target, h => h.OnPointerClick(data));
             }
             Input.Hold(KeyCode.LeftShift, false);
         }
@@ -70,28 +69,25 @@ namespace UnityEngine
             Input.mousePosition = target != null ? target.transform.position : Nowhere;
             Handle<IDragHandler>(item, h => h.OnDrag(data));
             Frame();
-            IDropHandler drop = target != null ? Handler<IDropHandler>(target) : null;
-            if (drop != null) Engine.Safely(() => drop.OnDrop(data));
+            if (target != null) Handle<IDropHandler>(target, h => h.OnDrop(data));
             Handle<IEndDragHandler>(item, h => h.OnEndDrag(data));
         }
 
         /// <summary>Sets a slider, which calls its listeners.</summary>
         public static void Slide(Slider slider, float value) => Engine.Safely(() => slider.value = value);
 
-        static void Handle<T>(GameObject item, Action<T> call) where T : class
-        {
-            T handler = item.components.OfType<Behaviour>().Where(b => b.isActiveAndEnabled).OfType<T>().FirstOrDefault();
-            if (handler != null) Engine.Safely(() => call(handler));
-        }
-
-        static T Handler<T>(GameObject target) where T : class
+        /// <summary>Sends an event to the first active, enabled handler on the target or its parents, as the event system does.</summary>
+        static void Handle<T>(GameObject target, Action<T> call) where T : class
         {
             for (Transform t = target.transform; t != null; t = t.parent)
             {
                 T handler = t.gameObject.components.OfType<Behaviour>().Where(b => b.isActiveAndEnabled).OfType<T>().FirstOrDefault();
-                if (handler != null) return handler;
+                if (handler != null)
+                {
+                    Engine.Safely(() => call(handler));
+                    return;
+                }
             }
-            return null;
         }
 
         static IEnumerable<(GameObject go, int depth)> Shown()

@@ -7,7 +7,6 @@ namespace UnityEngine
     public enum RigidbodyType2D
     {
         Dynamic,
-        Kinematic,
         Static
     }
 

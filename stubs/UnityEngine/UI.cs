@@ -103,8 +103,7 @@ namespace UnityEngine.EventSystems
         public enum InputButton
         {
             Left,
-            Right,
-            Middle
+            Right
         }
 
         public GameObject pointerDrag { get; set; }
