@@ -189,8 +189,8 @@ namespace Game.Tests
             Assert.True(Shows("Weakpoint_Show", "Weakpoint"));
 
             EngineHost.Run(1.2f);
-            Assert.Equal(new[] { 0, 1, 0 }, new[] { 1, 2, 3 }.Select(Play.SlotCount));
-            Assert.Equal(new[] { 1, 0, 0 }, new[] { 1, 2, 3 }.Select(Play.Fear));
+            Assert.Equal(new[] { 0, 1, 0 }, Play.SlotCounts);
+            Assert.Equal(new[] { 1, 0, 0 }, Play.FearCounts);
             Assert.Equal("3", Play.Text("DmgText"));
             Assert.Equal(Color.red, Play.Get<Image>("DmgPanel").color);
             Assert.True(Shows("Enemy_Dmg", "Grandpa(Clone)"));
@@ -205,7 +205,7 @@ namespace Game.Tests
         {
             Play.Fight(2, Play.Rumbles);
             Play.Ready();
-            Assert.Equal(new[] { 4, 4, 4 }, new[] { 1, 2, 3 }.Select(Play.Fear));
+            Assert.Equal(new[] { 4, 4, 4 }, Play.FearCounts);
             Play.Drag(Play.InHand(Jokes.Fart).gameObject, "PlayerPanel1");
             Play.Drag(Play.InHand(Jokes.Fart).gameObject, "PlayerPanel1");
             Play.Drag(Play.InHand(Jokes.Dance).gameObject, "PlayerPanel2");
@@ -213,8 +213,8 @@ namespace Game.Tests
             Play.Click("Ready");
             Assert.Contains("Enemy[ SoundCom ] deals ZERO to Player[ MoveCom ]", Play.Text("ImpactText"));
             EngineHost.Run(1.2f);
-            Assert.Equal(new[] { 0, 1, 0 }, new[] { 1, 2, 3 }.Select(Play.SlotCount));
-            Assert.Equal(new[] { 2, 0, 4 }, new[] { 1, 2, 3 }.Select(Play.Fear));
+            Assert.Equal(new[] { 0, 1, 0 }, Play.SlotCounts);
+            Assert.Equal(new[] { 2, 0, 4 }, Play.FearCounts);
             Assert.Empty(Play.Game.itemHolder.SoundItems);
             Assert.Equal("-6", Play.Text("DmgText"));
             Assert.True(Shows("Player_Lose", "Player"));

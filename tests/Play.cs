@@ -92,6 +92,10 @@ namespace Game.Tests
         /// <summary>The count of the fear in an enemy slot (1-3), 0 when it is empty.</summary>
         public static int Fear(int slot) => Enemy.slots[slot - 1].Values.Sum();
 
+        public static int[] FearCounts => new[] { 1, 2, 3 }.Select(Fear).ToArray();
+
+        public static int[] SlotCounts => new[] { 1, 2, 3 }.Select(SlotCount).ToArray();
+
         public static int SlotCount(int slot) => Get<InventorySlott>("PlayerPanel" + slot).isItemPlaced ? InSlot(slot).count : 0;
 
         public static GameplayController Game => Get<GameplayController>("GameplayController");

@@ -8,9 +8,6 @@ namespace Game.Tests
     /// <summary>The fight's rules that the jobs rest on, as Ready resolves them.</summary>
     public class RuleTests
     {
-        static int[] SlotCounts => new[] { 1, 2, 3 }.Select(Play.SlotCount).ToArray();
-        static int[] Fears => new[] { 1, 2, 3 }.Select(Play.Fear).ToArray();
-
         static void Resolve()
         {
             Play.Click("Ready");
@@ -30,23 +27,23 @@ namespace Game.Tests
             Assert.Equal("Player[ SoundCom ] deals NORMAL to Enemy[ SoundCom ]\nPlayer[ MoveCom ] deals CRITICAL to Enemy[ SoundCom ]\n"
                 + "Player[ None ] deals NONE to Enemy[ SoundCom ]\n", Play.Text("ImpactText"));
             Assert.Equal("7", Play.Text("DmgText"));
-            Assert.Equal(new[] { 1, 1, 0 }, SlotCounts);
-            Assert.Equal(new[] { 0, 0, 1 }, Fears);
+            Assert.Equal(new[] { 1, 1, 0 }, Play.SlotCounts);
+            Assert.Equal(new[] { 0, 0, 1 }, Play.FearCounts);
 
             EngineHost.Run(2);
             Resolve();
             Assert.Equal("-1", Play.Text("DmgText"));
-            Assert.Equal(new[] { 1, 1, 0 }, SlotCounts);
+            Assert.Equal(new[] { 1, 1, 0 }, Play.SlotCounts);
 
             Play.Fight(1);
             Play.Drag(Play.InHand(Jokes.Joke).gameObject, "PlayerPanel1");
             Play.Click("Ready");
             Panel panel = new Panel(1);
-            Assert.Equal("2", panel.Count(global::Fears.Scream));
+            Assert.Equal("2", panel.Count(Fears.Scream));
             EngineHost.Run(1.2f);
             Assert.Equal(1, Play.Fear(1));
-            Assert.True(panel.Icon(global::Fears.Scream).activeSelf);
-            Assert.Equal("", panel.Count(global::Fears.Scream));
+            Assert.True(panel.Icon(Fears.Scream).activeSelf);
+            Assert.Equal("", panel.Count(Fears.Scream));
             Assert.Equal(0, Play.SlotCount(1));
         }
 
@@ -64,8 +61,8 @@ namespace Game.Tests
             Assert.Equal("Enemy[ SoundCom ] deals NORMAL to Player[ SoundCom ]\nEnemy[ SoundCom ] deals NORMAL to Player[ SoundCom ]\n"
                 + "Enemy[ SoundCom ] deals CRITICAL to Player[ TalkCom ]\n", Play.Text("ImpactText"));
             Assert.Equal("-1", Play.Text("DmgText"));
-            Assert.Equal(new[] { 1, 0, 0 }, SlotCounts);
-            Assert.Equal(new[] { 0, 0, 1 }, Fears);
+            Assert.Equal(new[] { 1, 0, 0 }, Play.SlotCounts);
+            Assert.Equal(new[] { 0, 0, 1 }, Play.FearCounts);
         }
 
         [Fact]
@@ -99,19 +96,19 @@ namespace Game.Tests
         public void EachBandRollsItsFearWhichStacksOnlyOnTheSameFear()
         {
             Play.Fight(2, enemy => (enemy.chanceOfNone, enemy.chanceOfRumble, enemy.chanceOfScream, enemy.chanceOfChase, enemy.maxFearsPerSlot) = (0, 0, 100, 0, 1));
-            Assert.Equal(new[] { 1, 1, 1 }, Fears);
-            Assert.All(Play.Enemy.slots.Values, slot => Assert.Equal(1, slot[global::Fears.Scream]));
+            Assert.Equal(new[] { 1, 1, 1 }, Play.FearCounts);
+            Assert.All(Play.Enemy.slots.Values, slot => Assert.Equal(1, slot[Fears.Scream]));
 
             (Play.EnemyAsset(0).chanceOfScream, Play.EnemyAsset(0).chanceOfChase) = (0, 100);
             Play.Ready();
-            Assert.Equal(new[] { 1, 1, 1 }, Fears);
-            Assert.All(Play.Enemy.slots.Values, slot => Assert.Equal(1, slot[global::Fears.Scream]));
+            Assert.Equal(new[] { 1, 1, 1 }, Play.FearCounts);
+            Assert.All(Play.Enemy.slots.Values, slot => Assert.Equal(1, slot[Fears.Scream]));
 
             (Play.EnemyAsset(0).chanceOfScream, Play.EnemyAsset(0).chanceOfChase) = (100, 0);
             Play.Ready();
-            Assert.Equal(new[] { 4, 4, 4 }, Fears);
+            Assert.Equal(new[] { 4, 4, 4 }, Play.FearCounts);
             Play.Click("Ready");
-            Assert.Equal("4", new Panel(2).Count(global::Fears.Scream));
+            Assert.Equal("4", new Panel(2).Count(Fears.Scream));
         }
     }
 }
