@@ -239,6 +239,7 @@ public class GameplayController : MonoBehaviour
             turn = Turn.Defense;
             // Special attack needs all three slots filled with the same kind and no slot that came
             // out Zero.
+            specialAttack = false;
             if (playerSlot[0].typeOfItem != TypeOfJokes.None)
             {
 
@@ -340,7 +341,7 @@ public class GameplayController : MonoBehaviour
         else if (nextturn.Equals(Turn.Defense))
         {
             // The "+" heal label relies on specialAttack still holding its value from the attack
-            // turn; it is only set inside the three-of-a-kind check.
+            // turn; each attack turn clears it before the three-of-a-kind check.
             if(specialAttack && playerSlot[0].typeOfItem == TypeOfJokes.SoundCom)
             {
                 DmgText.text = "+" + dmg;

@@ -13,10 +13,12 @@ public class IntroScript : MonoBehaviour
         {
             SceneManager.LoadSceneAsync("GameScene");
             introEnded = false;
+            enabled = false;
         }
-        if(Input.GetKeyDown(KeyCode.Escape))
+        else if(Input.GetKeyDown(KeyCode.Escape))
         {
             SceneManager.LoadSceneAsync("GameScene");
+            enabled = false;
         }
     }
 }

@@ -160,10 +160,10 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
                 if(!isOnHand)
                 {
                     transform.position = savedPosition;
-                    transform.SetParent(savedParentAfterDrag);
-                    parentAfterDrag = savedParentAfterDrag;
-                    gameplayController.handScript.AddItem(this.gameObject, item.type);
                 }
+                transform.SetParent(savedParentAfterDrag);
+                parentAfterDrag = savedParentAfterDrag;
+                gameplayController.handScript.AddItem(this.gameObject, item.type);
             }
 
             else if (savedParentAfterDrag.name.Contains("Panel"))
@@ -189,6 +189,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
                     slot.isItemPlaced = true;
                     slot.typeOfItem = item.type;
                     slot.joke = item.joke;
+                    gameplayController.UpdateValues(slot);
 
                 }
 
@@ -320,6 +321,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
             transform.position = gameplayController.handScript.transform.position;
 
             count = 1;
+            isOnHand = true;
 
             RefreshCount();
         }

@@ -148,7 +148,14 @@ namespace Game.Tests
             Play.Drag(last.gameObject, null);
             Assert.Same(last, Play.InSlot(1));
             Assert.True(slot.isItemPlaced);
+            Assert.Contains("PlayerPanel1: SoundCom 1", Play.Text("DictionaryText"));
             Assert.Contains("OnEndDrag", Play.Text("ItemInfoText"));
+
+            // Released over a bare spot of the hand area, where no drop target lies.
+            new GameObject("HandArea").transform.position = Play.Find("Hand").transform.position + new Vector3(100, 0);
+            Play.Drag(cards[0].gameObject, "HandArea");
+            Assert.Contains(cards[0], Play.Hand());
+            Assert.Equal("1", Play.Text("MoveCounter"));
         }
 
         [Fact]
