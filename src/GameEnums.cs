@@ -19,3 +19,34 @@ public enum Fears
     Scream,
     Chase
 }
+
+public enum Turn
+{
+    Attack,
+    Defense
+}
+
+public enum Jokes
+{
+    /// <summary>
+    /// None marks an empty slot and must stay the default value.
+    /// </summary>
+    None,
+    Fart,
+    Laugh,
+    SoundFx,
+    Mom,
+    Joke,
+    Puns,
+    PantsDown,
+    Dance,
+    Impersonification,
+}
+
+public enum Impacts : int
+{
+    None,
+    Normal,
+    Critical,
+    Zero
+}
