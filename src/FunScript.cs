@@ -40,8 +40,7 @@ public class FunScript : MonoBehaviour
         // Moves a fraction of the gap each frame, so the bar eases in rather than arriving in a
         // fixed time.
         funBar.value = Mathf.Lerp(funBar.value, funValue, timeOfFunChange * Time.deltaTime);
-        float funss = funBar.value * maxFun;
-        funText.text = funss.ToString("F0");
+        funText.text = (funBar.value * maxFun).ToString("F0");
     }
 
     /// <summary>

@@ -485,13 +485,11 @@ public class GameplayController : MonoBehaviour
     /// </summary>
     public TypeOfJokes FearsToJokes(Fears fear)
     {
-        TypeOfJokes joke = (TypeOfJokes)fear;
-        return joke ;
+        return (TypeOfJokes)fear;
     }
     public Fears JokesToFears(TypeOfJokes joke)
     {
-        Fears fear = (Fears)joke;
-        return fear;
+        return (Fears)joke;
     }
     public void MainPage()
     {
