@@ -53,11 +53,7 @@ namespace Game.Tests
 
         public static string Text(string name) => Get<TextMeshProUGUI>(name).text;
 
-        public static void Click(string name, bool right = false, bool shift = false)
-        {
-            EngineHost.Click(Find(name), right, shift);
-            EngineHost.Frame();
-        }
+        public static void Click(string name, bool right = false, bool shift = false) => Click(Find(name), right, shift);
 
         public static void Click(GameObject target, bool right = false, bool shift = false)
         {
@@ -102,9 +98,11 @@ namespace Game.Tests
 
         public static EnemyScript Enemy => Get<EnemiesController>("EnemiesController").enemyOnStage.GetComponent<EnemyScript>();
 
-        public static bool Playing(string sound) => System.Array.Find(AudioController.instance.sounds, s => s.name == sound).source.isPlaying;
+        public static bool Playing(string sound) => Source(sound).isPlaying;
 
-        public static float Volume(string sound) => System.Array.Find(AudioController.instance.sounds, s => s.name == sound).source.volume;
+        public static float Volume(string sound) => Source(sound).volume;
+
+        static AudioSource Source(string sound) => System.Array.Find(AudioController.instance.sounds, s => s.name == sound).source;
 
         public static bool ReadyEnabled => Get<Button>("Ready").interactable;
     }
